@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 
 namespace SpaceShooter3D
 {
@@ -89,6 +88,14 @@ namespace SpaceShooter3D
         /// The machine state defines whether thegame ia in active mode or unactive
         /// </summary>
         public int machinestate;
+
+        /// <summary>
+        /// The values of machinestate
+        /// </summary>
+        public static class TheGamestate
+        {
+            public const int Menu = 0;
+        }
 
         /// <summary>
         /// The endless mode is used during the game to handle the endless mode modality
@@ -431,11 +438,9 @@ namespace SpaceShooter3D
             spriteBatch.Draw(spaceback, Vector2.Zero, Color.White);
             spriteBatch.End();
 
-            graphicsDevice.RenderState.DepthBufferEnable = true;
-            graphicsDevice.RenderState.AlphaBlendEnable = false;
-            graphicsDevice.RenderState.AlphaTestEnable = false;
-            graphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            graphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            graphicsDevice.DepthStencilState = DepthStencilState.Default;
+            graphicsDevice.BlendState = BlendState.Opaque;
+            graphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
             //Draws all the components and the state
 
             if (machinestate != 0)

@@ -44,7 +44,7 @@ namespace SpaceShooter3D
             graphicsDevice = graphicsdevice;
             // The effect's World stays at identity, so start and end are used as world
             // coordinates.
-            effect = new BasicEffect(graphicsdevice, null);
+            effect = new BasicEffect(graphicsdevice);
             start = point1;
             end = point2;
             color = color1;
@@ -62,17 +62,11 @@ namespace SpaceShooter3D
             effect.VertexColorEnabled = true;
             effect.View = camera1.view;
             effect.Projection = camera1.projection;
-            // Both the effect and its pass must be begun before the draw call and ended after it,
-            // in reverse order.
-            effect.Begin();
-            effect.CurrentTechnique.Passes[0].Begin();
+            // The pass is applied before the draw call.
+            effect.CurrentTechnique.Passes[0].Apply();
 
-            graphicsDevice.VertexDeclaration = new VertexDeclaration(graphicsDevice, VertexPositionColor.VertexElements);
             // The primitive count is 1 because a LineList uses two vertices per line.
             graphicsDevice.DrawUserPrimitives(PrimitiveType.LineList, lines,0,1);
-
-            effect.CurrentTechnique.Passes[0].End();
-            effect.End();
         }
     }
 }

@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 namespace SpaceShooter3D
 {
     /// <summary>
@@ -590,7 +588,7 @@ namespace SpaceShooter3D
             }
             // SpriteBatch turns off depth buffering. It is turned back on so that later 3D drawing
             // sorts correctly.
-            GraphicsDevice.RenderState.DepthBufferEnable = true;
+            GraphicsDevice.DepthStencilState = DepthStencilState.Default;
             base.Draw(gameTime);
         }
        public void resetmenu()

@@ -225,7 +225,7 @@ namespace SpaceShooter3D
            
             }
             // Everything below is frozen while paused or on the menu, including every timer.
-            if ((((Game1)base.Game).machinestate != Game1.Machinestate.Menu) && (pause == false))
+            if ((((Game1)base.Game).machinestate != Game1.TheGamestate.Menu) && (pause == false))
             {
                 //update
                 if (!this.timewarpactived && !this.bombactived)
@@ -409,9 +409,9 @@ namespace SpaceShooter3D
 
                     }
 
-                    // The countdown is wound back by the real time elapsed, so warping gains time
+                    // The countdown is wound back by the time elapsed, so warping gains time
                     // instead of only freezing it.
-                    Time = Time + new TimeSpan(0, 0, 0, 0, gameTime.ElapsedRealTime.Milliseconds);
+                    Time = Time + new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds);
                 }
                 else
                 {

@@ -11,7 +11,7 @@ using Microsoft.Xna.Framework.Media;
 namespace SpaceShooter3D
 {
     /// <summary>
-    /// Point sprite vertex layout. Offsets are in bytes: texture coordinate at 24 after two Vector3
+    /// Particle quad vertex layout. Offsets are in bytes: texture coordinate at 24 after two Vector3
     /// fields, point size at 32 after the Vector2.
     /// </summary>
     struct Particles
@@ -26,12 +26,12 @@ namespace SpaceShooter3D
         public static readonly VertexElement[] vertexElements =
         new VertexElement[]
         { 
-            new VertexElement(0, 0, VertexElementFormat.Vector3,
-                VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, sizeof(float) * 6, VertexElementFormat.Single,
-                VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, 0),
-            new VertexElement(0, sizeof(float) * 8, VertexElementFormat.Single,
-                VertexElementMethod.Default, VertexElementUsage.PointSize, 0),
+            new VertexElement(0, VertexElementFormat.Vector3,
+                VertexElementUsage.Position, 0),
+            new VertexElement(sizeof(float) * 6, VertexElementFormat.Vector2,
+                VertexElementUsage.TextureCoordinate, 0),
+            new VertexElement(sizeof(float) * 8, VertexElementFormat.Single,
+                VertexElementUsage.PointSize, 0),
         };
     }
 }
