@@ -14,7 +14,7 @@ namespace SpaceShooter3D
         /// <summary>
         /// Subtracts the threshold from every colour channel of what is drawn over, keeping alpha.
         /// </summary>
-        static readonly BlendState subtract = new BlendState
+        readonly BlendState subtract = new BlendState
         {
             ColorBlendFunction = BlendFunction.ReverseSubtract,
             ColorSourceBlend = Blend.One,
@@ -26,7 +26,7 @@ namespace SpaceShooter3D
         /// <summary>
         /// Adds the colour as it is, whatever its alpha.
         /// </summary>
-        static readonly BlendState add = new BlendState
+        readonly BlendState add = new BlendState
         {
             ColorSourceBlend = Blend.One,
             ColorDestinationBlend = Blend.One,
@@ -50,6 +50,26 @@ namespace SpaceShooter3D
         public BloomComponent(Game game)
             : base(game)
         {
+        }
+
+        public override void Initialize()
+        {
+            Game.Components.ComponentRemoved += Removed;
+            base.Initialize();
+        }
+
+        /// <summary>
+        /// Removed after its Update and before its Draw, which a slow frame allows, it gives the
+        /// frame back to the back buffer.
+        /// </summary>
+        void Removed(object sender, GameComponentCollectionEventArgs e)
+        {
+            if (e.GameComponent != this)
+                return;
+            Game.Components.ComponentRemoved -= Removed;
+            if (sceneBound)
+                GraphicsDevice.SetRenderTarget(null);
+            sceneBound = false;
         }
 
         protected override void LoadContent()

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using SpaceShooter3D.Stubs;
 using Xunit;
@@ -41,7 +43,10 @@ namespace SpaceShooter3D.Tests
             DrawOrder = int.MaxValue;
         }
 
-        public static void Play(Func<GameDriver, IEnumerable<int>> script, bool trial = true)
+        /// <summary>
+        /// Runs the script on a new game; endsGame says that the script makes the game exit.
+        /// </summary>
+        public static void Play(Func<GameDriver, IEnumerable<int>> script, bool trial = true, bool endsGame = false)
         {
             Guide.SimulateTrialMode = trial;
             try
@@ -52,13 +57,29 @@ namespace SpaceShooter3D.Tests
                     driver.script = script(driver).GetEnumerator();
                     game.Components.Add(driver);
                     driver.pad.Plug();
-                    game.Run();
-                    Assert.True(driver.finished, "the game ended before the script");
+                    try
+                    {
+                        game.Run();
+                    }
+                    finally
+                    {
+                        // MonoGame's SDL platform quits SDL on Dispose but keeps its pads, which
+                        // the next game would read; they are closed first.
+                        typeof(GamePad).GetMethod("CloseDevices", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    }
+                    Assert.True(driver.finished != endsGame, endsGame ? "the game went on" : "the game ended before the script");
                 }
             }
             finally
             {
                 Guide.SimulateTrialMode = true;
+                // A disposed game shuts OpenAL down but leaves SoundEffect marked as started, so
+                // the next game would find no sound system.
+                // It also leaves its GL context to be deleted by the next game, after the X
+                // display it belongs to is closed.
+                ((System.Collections.IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+                FieldInfo state = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
+                state.SetValue(null, Enum.ToObject(state.FieldType, 0));
             }
         }
 
@@ -128,6 +149,19 @@ namespace SpaceShooter3D.Tests
             }
             pad.LeftStick(0, 0);
             yield return 2;
+        }
+
+        /// <summary>
+        /// Opens the options page through the right star, flying in level so that the stick
+        /// moves no selection on arrival.
+        /// </summary>
+        public IEnumerable<int> OpenOptions()
+        {
+            foreach (int w in FlyTo(6, -6))
+                yield return w;
+            foreach (int w in FlyTo(12, -6))
+                yield return w;
+            Assert.Equal(1, game.menu.state);
         }
 
         /// <summary>
