@@ -46,6 +46,7 @@ namespace SpaceShooter3D
         /// drawn there.
         /// </summary>
         bool sceneBound;
+        bool removed;
 
         public BloomComponent(Game game)
             : base(game)
@@ -67,6 +68,7 @@ namespace SpaceShooter3D
             if (e.GameComponent != this)
                 return;
             Game.Components.ComponentRemoved -= Removed;
+            removed = true;
             if (sceneBound)
                 GraphicsDevice.SetRenderTarget(null);
             sceneBound = false;
@@ -85,6 +87,9 @@ namespace SpaceShooter3D
 
         public override void Update(GameTime gameTime)
         {
+            // Removed during this Update pass, it is still called once.
+            if (removed)
+                return;
             GraphicsDevice.SetRenderTarget(scene);
             sceneBound = true;
             base.Update(gameTime);

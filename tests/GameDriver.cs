@@ -64,8 +64,12 @@ namespace SpaceShooter3D.Tests
                     finally
                     {
                         // MonoGame's SDL platform quits SDL on Dispose but keeps its pads, which
-                        // the next game would read; they are closed first.
+                        // the next game would read, and leaves its GL context to be deleted by
+                        // the next game, after the X display it belongs to is closed. Both are
+                        // closed first.
                         typeof(GamePad).GetMethod("CloseDevices", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                        ((IDisposable)game.Services.GetService(typeof(IGraphicsDeviceManager))).Dispose();
+                        typeof(GraphicsDevice).GetMethod("DisposeContexts", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                     }
                     Assert.True(driver.finished != endsGame, endsGame ? "the game went on" : "the game ended before the script");
                 }
@@ -75,16 +79,19 @@ namespace SpaceShooter3D.Tests
                 Guide.SimulateTrialMode = true;
                 // A disposed game shuts OpenAL down but leaves SoundEffect marked as started, so
                 // the next game would find no sound system.
-                // It also leaves its GL context to be deleted by the next game, after the X
-                // display it belongs to is closed.
-                ((System.Collections.IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
                 FieldInfo state = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
                 state.SetValue(null, Enum.ToObject(state.FieldType, 0));
             }
         }
 
+        /// <summary>
+        /// Every Update of the game; a slow frame holds several.
+        /// </summary>
+        public int updates;
+
         public override void Update(GameTime gameTime)
         {
+            updates++;
             if (!drawn)
                 return;
             drawn = false;
@@ -173,6 +180,18 @@ namespace SpaceShooter3D.Tests
                 yield return w;
             Assert.Equal(1, game.machinestate);
             yield return 2;
+        }
+
+        /// <summary>
+        /// Waits frame by frame until the condition holds, failing after the given frames.
+        /// </summary>
+        public IEnumerable<int> Until(Func<bool> condition, int frames = 600)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                Assert.True(i < frames, "timed out");
+                yield return 1;
+            }
         }
 
         public static T Get<T>(object target, string field)
