@@ -52,11 +52,6 @@ namespace SpaceShooter3D
             get { return lifeLeft <= 0 && particles.Count == 0; }
         }
 
-        public int Count
-        {
-            get { return particles.Count; }
-        }
-
         public void Update(GameTime gameTime)
         {
             lifeLeft -= gameTime.ElapsedGameTime.Milliseconds;

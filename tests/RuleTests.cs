@@ -64,6 +64,11 @@ namespace SpaceShooter3D.Tests
             Assert.Equal(10, level.multiplier);
         }
 
+        static int Count(ParticleExplosion explosion)
+        {
+            return GameDriver.Get<System.Collections.ICollection>(explosion, "particles").Count;
+        }
+
         [Fact]
         public void ExplosionReleasesRoundsUpToItsMaximumThenDiesAway()
         {
@@ -72,12 +77,12 @@ namespace SpaceShooter3D.Tests
                 settings.minParticlesPerRound, 250, new Vector2(16, 16), new ParticleSettings());
             GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
             explosion.Update(frame);
-            Assert.Equal(100, explosion.Count);
+            Assert.Equal(100, Count(explosion));
             explosion.Update(frame);
-            Assert.Equal(200, explosion.Count);
+            Assert.Equal(200, Count(explosion));
             explosion.Update(frame);
             explosion.Update(frame);
-            Assert.Equal(250, explosion.Count);
+            Assert.Equal(250, Count(explosion));
             int frames = 4;
             for (; !explosion.IsDead; frames++)
             {
