@@ -61,7 +61,8 @@ namespace SpaceShooter3D
 
         /// <summary>
         /// Removed after its Update and before its Draw, which a slow frame allows, it gives the
-        /// frame back to the back buffer.
+        /// frame back to the back buffer. Its callers add a new one each time, so this one frees
+        /// its render targets.
         /// </summary>
         void Removed(object sender, GameComponentCollectionEventArgs e)
         {
@@ -72,6 +73,11 @@ namespace SpaceShooter3D
             if (sceneBound)
                 GraphicsDevice.SetRenderTarget(null);
             sceneBound = false;
+            spriteBatch.Dispose();
+            white.Dispose();
+            scene.Dispose();
+            bright.Dispose();
+            blurred.Dispose();
         }
 
         protected override void LoadContent()
