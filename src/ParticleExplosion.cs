@@ -16,6 +16,11 @@ namespace SpaceShooter3D
         static Random rnd = new Random();
         static VertexDeclaration vertexDeclaration = new VertexDeclaration(Particles.vertexElements);
 
+        /// <summary>
+        /// The corners of a quad's two triangles, as texture coordinates.
+        /// </summary>
+        static readonly Vector2[] corners = { Vector2.Zero, Vector2.UnitX, Vector2.One, Vector2.Zero, Vector2.One, Vector2.UnitY };
+
         GraphicsDevice graphicsDevice;
         Vector3 position;
         int lifeLeft;
@@ -97,7 +102,6 @@ namespace SpaceShooter3D
                 return;
             if (vertices.Length < particles.Count * 6)
                 vertices = new Particles[maxParticles * 6];
-            Vector2[] corners = { Vector2.Zero, Vector2.UnitX, Vector2.One, Vector2.Zero, Vector2.One, Vector2.UnitY };
             for (int i = 0; i < particles.Count; i++)
             {
                 for (int j = 0; j < 6; j++)
