@@ -194,6 +194,11 @@ namespace SpaceShooter3D.Tests
             }
         }
 
+        public Cue MenuCue
+        {
+            get { return Get<Cue>(game, "menucue"); }
+        }
+
         public static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);

@@ -10,11 +10,6 @@ namespace SpaceShooter3D.Tests
 {
     public class MenuTests
     {
-        static Cue MenuCue(GameDriver d)
-        {
-            return GameDriver.Get<Cue>(d.game, "menucue");
-        }
-
         [Fact]
         public void StartOpensTheTitleMenuWithItsMusic()
         {
@@ -28,7 +23,7 @@ namespace SpaceShooter3D.Tests
             Assert.Equal(0, d.game.menu.state);
             Assert.True(d.game.firstrun);
             Assert.True(Guide.IsTrialMode);
-            Assert.True(MenuCue(d).IsPlaying);
+            Assert.True(d.MenuCue.IsPlaying);
             Assert.Contains(d.game.bloomcomponent, d.game.Components);
             Assert.NotEmpty(GameDriver.Get<List<ParticleExplosion>>(d.game.menu, "explosions"));
         }
@@ -65,7 +60,7 @@ namespace SpaceShooter3D.Tests
             foreach (int w in d.StartRush())
                 yield return w;
             Assert.True(GameDriver.Get<Cue>(d.game, "trackcue").IsPlaying);
-            Assert.True(MenuCue(d).IsPaused);
+            Assert.True(d.MenuCue.IsPaused);
             Assert.False(d.game.endlessmode);
             Assert.InRange(d.game.modelmanager.Time, TimeSpan.FromMinutes(4.9), TimeSpan.FromMinutes(5));
         }
@@ -141,10 +136,10 @@ namespace SpaceShooter3D.Tests
                 yield return w;
             yield return d.Tap(Buttons.A);
             Assert.False(menu.musica[0]);
-            Assert.True(MenuCue(d).IsPaused);
+            Assert.True(d.MenuCue.IsPaused);
             yield return d.Tap(Buttons.A);
             Assert.True(menu.musica[0]);
-            Assert.True(MenuCue(d).IsPlaying);
+            Assert.True(d.MenuCue.IsPlaying);
             yield return d.Tap(Buttons.DPadDown);
             yield return d.Tap(Buttons.A);
             Assert.False(menu.musica[1]);

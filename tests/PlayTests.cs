@@ -252,7 +252,7 @@ namespace SpaceShooter3D.Tests
             Assert.False(mm.models[0].death);
             Assert.Empty(mm.enemies);
             Assert.Equal(TimeSpan.FromMinutes(5), mm.Time);
-            Assert.True(GameDriver.Get<Cue>(d.game, "menucue").IsPlaying);
+            Assert.True(d.MenuCue.IsPlaying);
             Assert.Contains(d.game.bloomcomponent, d.game.Components);
         }
 
