@@ -79,7 +79,9 @@ namespace SpaceShooter3D.Tests
                 yield return w;
             Assert.Contains(mm.enemies, e => e.type == 3 && Vector3.Distance(e.enemypos, new Vector3(15, 10, 0)) < 2);
             mm.enemies.Clear();
-            mm.spiders.Add(new Spidernormal(spider, mm, 0, 0));
+            // Placed where the ship is: the stick held into the left star may move it off (0, 0).
+            Player ship = mm.models[0];
+            mm.spiders.Add(new Spidernormal(spider, mm, (int)Math.Round(ship.position.X), (int)Math.Round(ship.position.Y)));
             foreach (int w in d.Until(() => mm.spiders.Count == 0, 10))
                 yield return w;
             Assert.Equal(1000, mm.level1.score);
@@ -206,7 +208,7 @@ namespace SpaceShooter3D.Tests
             Player ship = mm.models[0];
             foreach (int w in Rush(d))
                 yield return w;
-            mm.stars.Add(new Star(d.game, mm, 0, d.game.Content.Load<Model>("Models/star"), new Vector3(-14, 0, 0)));
+            mm.stars.Add(new Star(d.game, mm, 0, d.game.Content.Load<Model>("Models/star"), ship.position + new Vector3(-14, 0, 0)));
             d.pad.RightStick(-1, 0);
             foreach (int w in d.Until(() => GameDriver.Get<int>(mm.stars[0], "type") == 1, 60))
                 yield return w;
