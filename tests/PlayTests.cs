@@ -67,6 +67,7 @@ namespace SpaceShooter3D.Tests
         static IEnumerable<int> Enemies(GameDriver d)
         {
             ModelManager mm = d.game.modelmanager;
+            Player ship = mm.models[0];
             foreach (int w in Rush(d, quiet: false))
                 yield return w;
             foreach (int w in d.Until(() => mm.enemies.Exists(e => e.type == 1) && mm.enemies.Exists(e => e.type == 2)))
@@ -80,7 +81,6 @@ namespace SpaceShooter3D.Tests
             Assert.Contains(mm.enemies, e => e.type == 3 && Vector3.Distance(e.enemypos, new Vector3(15, 10, 0)) < 2);
             mm.enemies.Clear();
             // Placed where the ship is: the stick held into the left star may move it off (0, 0).
-            Player ship = mm.models[0];
             mm.spiders.Add(new Spidernormal(spider, mm, (int)Math.Round(ship.position.X), (int)Math.Round(ship.position.Y)));
             foreach (int w in d.Until(() => mm.spiders.Count == 0, 10))
                 yield return w;
