@@ -160,11 +160,11 @@ namespace SpaceShooter3D
             if(!death && ((Game1)modelmanager.game).machinestate != Game1.TheGamestate.Menu)
             {
                 // A bomb only arms when one is in stock; the count itself is not lowered here.
-                if (bombs > 0 && (state.Triggers.Right > .5 || state.Triggers.Right > .5))
+                if (bombs > 0 && (state.Triggers.Left > .5 || state.Triggers.Right > .5))
                     modelmanager.bombactived = true;    
                 if (modelmanager.bombactived)
                     GamePad.SetVibration(((Game1)modelmanager.game).controllingPlayer, .125f, .125f);
-                else
+                else if (!modelmanager.timewarpactived)
                     GamePad.SetVibration(((Game1)modelmanager.game).controllingPlayer, 0, 0);
 
 
@@ -185,7 +185,7 @@ namespace SpaceShooter3D
             {
                 // Angle between the stick and straight down (0,-1); the sign of the second dot
                 // picks the side, giving a signed heading in radians.
-                angle = (float)Math.Acos(Vector2.Dot(new Vector2(0, -1), new Vector2(v.X, v.Y)));
+                angle = (float)Math.Acos(Vector2.Dot(new Vector2(0, -1), Vector2.Normalize(v)));
                 angle *= Vector2.Dot(new Vector2(0, -1), new Vector2(v.Y, -v.X)) > 0 ? 1 : -1;
 
             }
@@ -229,11 +229,9 @@ namespace SpaceShooter3D
             pastrotation = angle;
             // Order is scale, then rotate, then translate, so the ship turns about its own centre.
             world *= Matrix.CreateTranslation(position);
-            // During warp the trail is frozen and the extra translation from this frame is not
-            // applied.
+            // During warp the trail is frozen.
             if (!modelmanager.timewarpactived)
             {
-                world *= worldmat;
                 if (alias.Count > 3)
                     alias.Remove(alias[0]);
                 alias.Add(world);
@@ -303,7 +301,7 @@ namespace SpaceShooter3D
                     effect.EnableDefaultLighting();
                     effect.Projection = cameras.projection;
                     effect.View = cameras.view;
-                    effect.World = GetWorld();
+                    effect.World = transforms[mesh.ParentBone.Index] * GetWorld();
 
                 }
                 mesh.Draw();
@@ -337,7 +335,7 @@ namespace SpaceShooter3D
                         effect.EnableDefaultLighting();
                         effect.Projection = cameras.projection;
                         effect.View = cameras.view;
-                        effect.World = wor;
+                        effect.World = transforms[mesh.ParentBone.Index] * wor;
 
                     }
                     mesh.Draw();
