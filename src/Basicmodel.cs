@@ -55,7 +55,7 @@ namespace SpaceShooter3D
                     effect.EnableDefaultLighting();
                     effect.Projection = cameras.projection;
                     effect.View = cameras.view;
-                    effect.World = GetWorld();
+                    effect.World = transforms[mesh.ParentBone.Index] * GetWorld();
 
                 }
                 mesh.Draw();

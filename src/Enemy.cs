@@ -167,7 +167,7 @@ namespace SpaceShooter3D
                     // Type 2 rebuilds its world each frame from scale, accumulated spin and
                     // enemypos, so it does not drift from matrix accumulation.
                     world = Matrix.Identity;
-                    world *= Matrix.CreateScale(.5f);
+                    world *= Matrix.CreateScale(scale);
                     rotation *= Matrix.CreateFromYawPitchRoll(MathHelper.ToRadians(2), MathHelper.ToRadians(2), MathHelper.ToRadians(2));
 
 
@@ -294,7 +294,7 @@ namespace SpaceShooter3D
                     effect.EnableDefaultLighting();
                     effect.Projection = cameras.projection;
                     effect.View = cameras.view;
-                    effect.World = GetWorld();
+                    effect.World = transforms[mesh.ParentBone.Index] * GetWorld();
 
                 }
                 mesh.Draw();

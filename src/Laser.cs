@@ -184,7 +184,7 @@ namespace SpaceShooter3D
                     effect.View = cameras.view;
                     // The effects belong to the Model, so every Laser sharing it overwrites them.
                     // That is why World is set right before mesh.Draw.
-                    effect.World = GetWorld() * mesh.ParentBone.Transform;
+                    effect.World = transforms[mesh.ParentBone.Index] * GetWorld();
                 }
                 mesh.Draw();
             }

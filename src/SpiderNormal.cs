@@ -132,7 +132,7 @@ namespace SpaceShooter3D
                     effect.Projection = cameras.projection;
                     effect.View = cameras.view;
                     // Drawing and collision both go through GetWorld, so an override changes both.
-                    effect.World = GetWorld();
+                    effect.World = transforms[mesh.ParentBone.Index] * GetWorld();
                 }
                 // Draw the mesh, using the effects set above.
                 mesh.Draw();
