@@ -115,13 +115,12 @@ namespace SpaceShooter3D
                     {
                         if (Math.Sqrt(Math.Pow(enemy[i].world.Translation.X - position.X, 2) + Math.Pow(enemy[i].world.Translation.Y - position.Y, 2)) < 2 && !modelmanager.timewarpactived && !modelmanager.bombactived)
                         {
-                            // Lasers within 2 units of a type 0 star are removed and a type 1 star
-                            // is created at this position.
+                            // The first laser within 2 units of a type 0 star is removed, and a
+                            // type 1 star replaces this one at its position.
                             enemy.Remove(enemy[i]);
                             modelmanager.stars.Add(new Star(game, modelmanager, 1, modelmanager.game.Content.Load<Model>("Models/star2"), this.position));
-                            // Removes the first star in the list, which is this star only when it
-                            // is stored first.
-                            modelmanager.stars.Remove(modelmanager.stars[0]);
+                            modelmanager.stars.Remove(this);
+                            break;
                         }
                     }
                 
@@ -144,7 +143,7 @@ namespace SpaceShooter3D
                     effect.EnableDefaultLighting();
                     effect.Projection = camera1.projection;
                     effect.View = camera1.view;
-                    effect.World = GetWorld();
+                    effect.World = transforms[mesh.ParentBone.Index] * GetWorld();
 
                 }
                 mesh.Draw();
