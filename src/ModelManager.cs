@@ -289,6 +289,7 @@ namespace SpaceShooter3D
                            // A spider that reports a collision with the player is dropped from the
                            // list.
                            this.spiders.RemoveAt(i);
+                           i--;
                         }
                     }
                 }
@@ -320,6 +321,7 @@ namespace SpaceShooter3D
                             
                             this.shots[i] = null;
                             this.shots.RemoveAt(i);
+                            i--;
                         }
                     }
                     else
@@ -328,6 +330,7 @@ namespace SpaceShooter3D
                         // by one.
                         this.shots[i] =null;
                         this.shots.RemoveAt(i);
+                        i--;
                         level1.numbenem--;
                         //sounds
                         numsuono=rnd.Next(0,6); 
@@ -397,13 +400,13 @@ namespace SpaceShooter3D
                     {
                         // An entry with X greater than 0 marks an update where an event fired.
                         // Reaching it restores that event's interval into both the next-event time
-                        // and the elapsed counter, then drops the entry.
+                        // and the elapsed counter. Each warp update drops one entry.
                         if (this.events[0].X > 0f)
                         {
                             this.timenextevent = (int)this.events[0].Y;
                             this.timesincelastevent = (int)this.events[0].Y;
-                            this.events.Remove(this.events[0]);
                         }
+                        this.events.Remove(this.events[0]);
                         // While warping, the event clock runs backwards.
                         this.timesincelastevent -= gameTime.ElapsedGameTime.Milliseconds;
 
@@ -432,7 +435,7 @@ namespace SpaceShooter3D
                     this.events.Insert(0, Temporaryvector);
                     // After an event, the next one comes in 12 to 15 s on the first branch and 10
                     // to 12 s on the other. The upper bounds are exclusive.
-                    if (gameTime.ElapsedGameTime.Minutes < 4)
+                    if (gameTime.TotalGameTime.TotalMinutes < 4)
                     {
                         this.timenextevent = this.rnd.Next(12000, 15000);
                     }
@@ -441,10 +444,10 @@ namespace SpaceShooter3D
                         this.timenextevent = this.rnd.Next(10000, 12000);
                     }
                 }
-                else
+                else if (this.timewarpactived == false)
                 {
-                    // A (0,0) entry is pushed on every update without an event, so the front of
-                    // events always holds the most recent update.
+                    // A (0,0) entry is pushed on every update without an event or a warp, so the
+                    // front of events always holds the most recent update.
                     this.events.Insert(0, new Vector2(0, 0));
                 }
                 
@@ -639,6 +642,8 @@ namespace SpaceShooter3D
             warpgone = 0;
             timesincelastevent = 0;
             timenextevent = 20000;
+            events = new List<Vector2>();
+            starshot = false;
             timepreviousevent = 0;
             timestar = 10000;
             // This resets the countdown to the full 5 minutes.
