@@ -550,7 +550,7 @@ namespace SpaceShooter3D
                 }
                 if (ending == true)
                 {
-                    spriteBatch.Draw(endimage, new Vector2(640 - deadnsg.Width / 2 + 15, 360 - deadnsg.Height / 2 - 100), Color.White);
+                    spriteBatch.Draw(endimage, new Vector2(640 - endimage.Width / 2 + 15, 360 - endimage.Height / 2 - 100), Color.White);
                 }
                 if (modelmanager.pause == true)
                 {

@@ -271,7 +271,7 @@ namespace SpaceShooter3D
                         else
                         { volume2 = 0; }
                         this.musicareleased = false;
-                        ((Game1)game).audioengine.GetCategory("Default").SetVolume((volume / 100f));
+                        ((Game1)game).audioengine.GetCategory("Default").SetVolume(volume2);
                     }
                 }
 

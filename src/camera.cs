@@ -18,6 +18,7 @@ namespace SpaceShooter3D
         public Matrix projection { get; protected set; }
 
         private Vector3 pos;
+        private Vector3 target;
 
 
         Vector3 camlastpos = new Vector3(0, 0, 0);
@@ -35,6 +36,7 @@ namespace SpaceShooter3D
                                                                 up
                                                                     );
             pos = pos1;
+            this.target = target;
             playerlastpos = target;
             projection =
                 Matrix.CreatePerspectiveFieldOfView(
@@ -69,7 +71,7 @@ namespace SpaceShooter3D
             view = Matrix.CreateLookAt( 
                                            pos + camlastpos + 
                                                    difference / 2, 
-                                                              camlastpos +
+                                                              target + camlastpos +
                                                                        difference / 2,
                                                                                    Vector3.Up 
                                                                );
