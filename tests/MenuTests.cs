@@ -153,6 +153,7 @@ namespace SpaceShooter3D.Tests
             Assert.Equal(0f, menu.volume2);
             yield return d.Tap(Buttons.A);
             Assert.Equal(.1f, menu.volume2, 3);
+            Assert.Equal(.1f, GetVolume(d.game.audioengine.GetCategory("Default")), 3);
             yield return d.Tap(Buttons.DPadDown);
             Assert.Equal("mus", GameDriver.Get<object>(menu, "chose").ToString());
             yield return d.Tap(Buttons.DPadUp);

@@ -39,8 +39,21 @@ namespace SpaceShooter3D.Tests
                 yield return w;
             yield return 10;
             Assert.InRange(ship.position.X, 30f, 30.5f);
+            // A stick pushed part way turns the ship's nose along it.
+            d.pad.LeftStick(.5f, -.5f);
+            yield return 3;
+            Vector2 stick = Vector2.Normalize(GamePad.GetState(d.game.controllingPlayer).ThumbSticks.Left);
+            Vector3 nose = Vector3.Normalize(Vector3.TransformNormal(Vector3.UnitY, ship.world));
+            Assert.True(Vector2.Dot(stick, new Vector2(nose.X, nose.Y)) > .999f);
             d.pad.LeftStick(0, 0);
             mm.Spawn(1, ship.position - new Vector3(10, 0, 0));
+            // The enemy is drawn through its model's bone transforms.
+            ModelMesh mesh = mm.ufotex.Meshes[0];
+            mesh.ParentBone.Transform = Matrix.CreateTranslation(0, 0, 4);
+            yield return 2;
+            Matrix[] bones = new Matrix[mm.ufotex.Bones.Count];
+            mm.ufotex.CopyAbsoluteBoneTransformsTo(bones);
+            Assert.Equal((bones[mesh.ParentBone.Index] * mm.enemies[0].GetWorld()).Translation.Z, ((BasicEffect)mesh.Effects[0]).World.Translation.Z, 3);
             d.pad.RightStick(-1, 0);
 
             foreach (int w in d.Until(() => mm.enemies.Count == 0, 60))
@@ -93,6 +106,11 @@ namespace SpaceShooter3D.Tests
             foreach (int w in d.Until(() => mm.enemies.Count > 0, 10))
                 yield return w;
             Assert.Equal(9, mm.enemies.Count);
+            Assert.InRange(mm.timenextevent, 12000, 14999);
+            // Past four minutes of play the next event comes sooner.
+            mm.timesincelastevent = mm.timenextevent + 1;
+            mm.Update(new GameTime(TimeSpan.FromMinutes(5), TimeSpan.FromMilliseconds(16)));
+            Assert.InRange(mm.timenextevent, 10000, 11999);
         }
 
         [Fact]
@@ -164,6 +182,17 @@ namespace SpaceShooter3D.Tests
             d.pad.Release(Buttons.A);
             yield return 3;
             Assert.False(mm.timewarpactived);
+            // Winding back past an event puts back the interval it fired at.
+            int interval = mm.timenextevent;
+            mm.timesincelastevent = interval + 1;
+            foreach (int w in d.Until(() => mm.timenextevent != interval, 10))
+                yield return w;
+            mm.enemies.Clear();
+            yield return 3;
+            d.pad.Press(Buttons.A);
+            foreach (int w in d.Until(() => mm.timenextevent == interval, 30))
+                yield return w;
+            Assert.True(mm.timesincelastevent <= interval);
         }
 
         [Fact]
