@@ -69,7 +69,6 @@ namespace SpaceShooter3D
         /// </summary>
         public void Movement()
         {
-            Matrix worldmat = Matrix.Identity;
             // State is read once so every check this frame sees the same stick and button values.
             GamePadState state = GamePad.GetState(((Game1)modelmanager.game).controllingPlayer);   
             if (!death)
@@ -78,28 +77,24 @@ namespace SpaceShooter3D
                 // past it, e.g. 30 + 0.5 = 30.5 at full tilt.
                 if (state.ThumbSticks.Left.X > 0 && !modelmanager.timewarpactived && position.X <= 30)
                 {
-                    worldmat *= Matrix.CreateTranslation(state.ThumbSticks.Left.X / 2, 0, 0);
                     position.X += state.ThumbSticks.Left.X / 2;
 
                 }
 
                 if (state.ThumbSticks.Left.X < 0 && !modelmanager.timewarpactived && position.X >= -30)
                 {
-                    worldmat *= Matrix.CreateTranslation(state.ThumbSticks.Left.X / 2, 0, 0);
                     position.X += state.ThumbSticks.Left.X / 2;
 
                 }
 
                 if (state.ThumbSticks.Left.Y > 0 && !modelmanager.timewarpactived && position.Y <= 18)
                 {
-                    worldmat *= Matrix.CreateTranslation(0, state.ThumbSticks.Left.Y / 2, 0);
                     position.Y += state.ThumbSticks.Left.Y / 2;
 
                 }
 
                 if (state.ThumbSticks.Left.Y < 0 && !modelmanager.timewarpactived && position.Y > -18)
                 {
-                    worldmat *= Matrix.CreateTranslation(0, state.ThumbSticks.Left.Y / 2, 0);
                     position.Y += state.ThumbSticks.Left.Y / 2;
 
                 }
