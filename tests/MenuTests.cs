@@ -25,7 +25,9 @@ namespace SpaceShooter3D.Tests
             Assert.True(Guide.IsTrialMode);
             Assert.True(d.MenuCue.IsPlaying);
             Assert.Contains(d.game.bloomcomponent, d.game.Components);
-            Assert.NotEmpty(GameDriver.Get<List<ParticleExplosion>>(d.game.menu, "explosions"));
+            // An explosion may already have died out; the next comes within 51 updates.
+            foreach (int w in d.Until(() => GameDriver.Get<List<ParticleExplosion>>(d.game.menu, "explosions").Count > 0, 120))
+                yield return w;
         }
 
         [Fact]
