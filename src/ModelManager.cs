@@ -146,8 +146,7 @@ namespace SpaceShooter3D
             // The Start button toggles pause on its press edge. pausereleased is cleared on each
             // toggle and set again only when Start reads as released, so holding the button flips
             // pause once, not every frame.
-            GamePadState gamePadState = Microsoft.Xna.Framework.Input.GamePad.GetState(((Game1)game).controllingPlayer);
-            if (gamePadState.Buttons.Start == ButtonState.Pressed)
+            if (GamePad.GetState(((Game1)game).controllingPlayer).Buttons.Start == ButtonState.Pressed)
             {
                 // Pausing is refused while machinestate is 0.
                 if ((pause == false)&&(pausereleased == true)&&(((Game1)base.Game).machinestate!=0))
@@ -158,8 +157,7 @@ namespace SpaceShooter3D
                     pausereleased = false;
                 }
             }
-            GamePadState gamePadState2 = Microsoft.Xna.Framework.Input.GamePad.GetState(((Game1)game).controllingPlayer);
-            if (gamePadState2.Buttons.Start == ButtonState.Pressed)
+            if (GamePad.GetState(((Game1)game).controllingPlayer).Buttons.Start == ButtonState.Pressed)
             {
                 if ((pause == true) && (pausereleased == true))
                 {
@@ -167,17 +165,15 @@ namespace SpaceShooter3D
                     pausereleased = false;
                 }
             }
-            GamePadState gamePadState3 = Microsoft.Xna.Framework.Input.GamePad.GetState(((Game1)game).controllingPlayer);
             // This re-arms the toggle once Start is let go.
-            if (gamePadState3.Buttons.Start == ButtonState.Released)
+            if (GamePad.GetState(((Game1)game).controllingPlayer).Buttons.Start == ButtonState.Released)
             {
                 
                     pausereleased = true;
                     
             }
-            GamePadState gamePadState4 = Microsoft.Xna.Framework.Input.GamePad.GetState(((Game1)game).controllingPlayer);
             // Back quits to the menu only while paused. During play it does nothing.
-            if (gamePadState4.Buttons.Back == ButtonState.Pressed)
+            if (GamePad.GetState(((Game1)game).controllingPlayer).Buttons.Back == ButtonState.Pressed)
             {
                 if ((pause == true) )
                 {
@@ -188,8 +184,7 @@ namespace SpaceShooter3D
                    
                 }
             }
-            GamePadState gamePadState5 = Microsoft.Xna.Framework.Input.GamePad.GetState(((Game1)game).controllingPlayer);
-            if (gamePadState5.Buttons.Back == ButtonState.Released)
+            if (GamePad.GetState(((Game1)game).controllingPlayer).Buttons.Back == ButtonState.Released)
             {
                 if (buttonexitreleased==false)
                 {
@@ -214,7 +209,7 @@ namespace SpaceShooter3D
             // After 1.5 s of death, pressing A returns to the menu and resets the game.
             if (deathtime > 1500)
             {
-                if(Microsoft.Xna.Framework.Input.GamePad.GetState(((Game1)game).controllingPlayer).Buttons.A == ButtonState.Pressed)
+                if(GamePad.GetState(((Game1)game).controllingPlayer).Buttons.A == ButtonState.Pressed)
                 {
                     
                     ((Game1)base.Game).setstateless();
@@ -316,7 +311,7 @@ namespace SpaceShooter3D
                         this.shots[i].Update();
                         // A shot that leaves a box of ±160 on X and ±150 on Y is discarded. This
                         // box is much wider than the ±31 by ±19 frame drawn by the line batches.
-                        if ((((((this.shots[i].shotpos.X > 160f) || (this.shots[i].shotpos.X < -160f)) || (this.shots[i].shotpos.Y > 150f)) || (this.shots[i].shotpos.Y < -150f)) != false))
+                        if (this.shots[i].shotpos.X > 160f || this.shots[i].shotpos.X < -160f || this.shots[i].shotpos.Y > 150f || this.shots[i].shotpos.Y < -150f)
                         {
                             
                             this.shots[i] = null;
@@ -430,9 +425,7 @@ namespace SpaceShooter3D
                     this.timesincelastevent = 0;
                     // The interval is recorded at the front of events so that a later warp can
                     // rewind to it. X = 3 marks a real event.
-                    Vector2 Temporaryvector = new Vector2(3f, (float)this.timenextevent);
-                    this.timesincelastevent = 0;
-                    this.events.Insert(0, Temporaryvector);
+                    this.events.Insert(0, new Vector2(3f, this.timenextevent));
                     // After an event, the next one comes in 12 to 15 s on the first branch and 10
                     // to 12 s on the other. The upper bounds are exclusive.
                     if (gameTime.TotalGameTime.TotalMinutes < 4)
@@ -497,7 +490,7 @@ namespace SpaceShooter3D
                 if ((this.timestar > 7500) && (this.timestar < 8900) && (this.stars.Count > 0))
                 {
                    
-                    this.explosions.Add(new ParticleExplosion(this.game.GraphicsDevice, this.stars[0].position, rnd.Next(particleExplosionSettings.minLife, particleExplosionSettings.maxLife), rnd.Next(particleExplosionSettings.minRoundTime, particleExplosionSettings.maxRoundTime), rnd.Next(particleExplosionSettings.minParticlesPerRound, particleExplosionSettings.maxParticlesPerRound), rnd.Next(particleExplosionSettings.minParticles, particleExplosionSettings.maxParticles), new Vector2((float)explosionTexture.Width, (float)explosionTexture.Height), particleSettings));
+                    this.explosions.Add(new ParticleExplosion(this.game.GraphicsDevice, this.stars[0].position, rnd.Next(particleExplosionSettings.minLife, particleExplosionSettings.maxLife), rnd.Next(particleExplosionSettings.minRoundTime, particleExplosionSettings.maxRoundTime), rnd.Next(particleExplosionSettings.minParticlesPerRound, particleExplosionSettings.maxParticlesPerRound), rnd.Next(particleExplosionSettings.minParticles, particleExplosionSettings.maxParticles), new Vector2(explosionTexture.Width, explosionTexture.Height), particleSettings));
 
                     this.stars.Remove(this.stars[0]);
                 }
@@ -586,7 +579,7 @@ namespace SpaceShooter3D
             }
             // Type 4 skips both placement rules and can appear anywhere in X -20..19 and Y
             // -12..11, including near the player.
-            enemies.Add(new Enemy(game,this, i, new Vector3((float)spawnX, (float)spawnY, 0f)));
+            enemies.Add(new Enemy(game,this, i, new Vector3(spawnX, spawnY, 0f)));
         }
         /// <summary>
         /// The caller chooses the exact position, and no distance check is made.
@@ -604,7 +597,7 @@ namespace SpaceShooter3D
             for (int i = 0; i < spiders.Count; i++)
             {
                 // Matching is by reference, so only this exact spider instance is removed.
-                if ((object)spiders[i] == (object)spider)
+                if (spiders[i] == spider)
                 {
                     spiders.Remove(spider);
                 }
