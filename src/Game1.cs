@@ -203,7 +203,7 @@ namespace SpaceShooter3D
 
             // 0 is the menu. Any other value means a game is running, and Update and Draw test it
             // that way.
-            machinestate = 0;
+            machinestate = TheGamestate.Menu;
 
             //world matrix 
             world *= Matrix.CreateScale(50.0f);
@@ -273,7 +273,7 @@ namespace SpaceShooter3D
                 // All four pads are polled, so any pad can open the exit prompt, but only from the
                 // main menu screen (machinestate 0, menu.state 0). While the prompt is up, A on
                 // any pad exits and B cancels.
-                if (GamePad.GetState(p).Buttons.Back == ButtonState.Pressed && machinestate == 0 && modelmanager.buttonexitreleased && menu.state == 0)
+                if (GamePad.GetState(p).Buttons.Back == ButtonState.Pressed && machinestate == TheGamestate.Menu && modelmanager.buttonexitreleased && menu.state == 0)
                     uscita = true;
 
                 if (GamePad.GetState(p).Buttons.A == ButtonState.Pressed && uscita)
@@ -331,7 +331,7 @@ namespace SpaceShooter3D
                     disconcontroller = false;
             }
             //Controls if you want to try to buy the game
-            if (machinestate == 0 && Guide.IsTrialMode)
+            if (machinestate == TheGamestate.Menu && Guide.IsTrialMode)
             {
                 var okbutton = GamePad.GetState(controllingPlayer).Buttons;
                 // xreleased makes one X press open the Guide only once, and it is re-armed below
@@ -360,7 +360,7 @@ namespace SpaceShooter3D
             }
 
             // While in the menu, sets the game mode and turns off the bomb and time warp effects
-            if (machinestate == 0 && firstrun == false)
+            if (machinestate == TheGamestate.Menu && firstrun == false)
             {
                 // It runs on every menu frame, so the bomb and warp flags cannot carry over from
                 // the previous game.
@@ -370,7 +370,7 @@ namespace SpaceShooter3D
             }
 
             //Controls dying and ending
-            if (machinestate != 0 && !modelmanager.pause && !endlessmode)
+            if (machinestate != TheGamestate.Menu && !modelmanager.pause && !endlessmode)
             {
                 // These checks are skipped while paused or in endless mode. A negative countdown
                 // ends the run. A then returns to the menu: setstateless runs first (music, state,
@@ -405,7 +405,7 @@ namespace SpaceShooter3D
             // manage the camera gain and updating
             //(camera gain is a flower effect to simulate inertia in the reaction of the camera
             //to the model of the player moving and therefore giving a feeling of depth and space)
-            if (machinestate != 0)
+            if (machinestate != TheGamestate.Menu)
             {
                 // Each frame the camera rectangle is re-based at 150,150 and offset by five times
                 // the player position, with Y inverted. Position (10, -4, 0) gives rectx 200 and
@@ -443,7 +443,7 @@ namespace SpaceShooter3D
             graphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
             //Draws all the components and the state
 
-            if (machinestate != 0)
+            if (machinestate != TheGamestate.Menu)
             {
                 // Players are drawn only during a game. Enemies, shots, spiders, stars and
                 // explosions are drawn in the menu as well.
@@ -485,16 +485,16 @@ namespace SpaceShooter3D
 
             // Draw runs after Update, so a pause set while in the menu, for example by the Guide,
             // is cleared before the next frame.
-            if (machinestate == 0)
+            if (machinestate == TheGamestate.Menu)
                 modelmanager.pause = false;
 
-            if (Guide.IsTrialMode && menu.state == 0 && machinestate == 0)
+            if (Guide.IsTrialMode && menu.state == 0 && machinestate == TheGamestate.Menu)
             {
                 // The texture is drawn at 3/5 of its size using integer math, so a texture 500
                 // pixels wide becomes 300.
                 spriteBatch.Draw(purchase, new Rectangle(900, 640, purchase.Width * 3 / 5, purchase.Height * 3 / 5), Color.White);
             }
-            if (machinestate != 0)
+            if (machinestate != TheGamestate.Menu)
             {
                 if (modelmanager.timewarpactived)
                 {
@@ -566,7 +566,7 @@ namespace SpaceShooter3D
             }
             // It is hidden while the exit prompt is up, since the prompt is drawn in the same
             // area.
-            if (Guide.IsTrialMode && machinestate == 0 && menu.state == 0 && uscita == false)
+            if (Guide.IsTrialMode && machinestate == TheGamestate.Menu && menu.state == 0 && uscita == false)
             {
                 spriteBatch.DrawString(multfont, "Trial Mode", new Vector2(570, 600), Color.White, 0, Vector2.Zero, 1.4f, SpriteEffects.None, 0);
 
@@ -608,7 +608,7 @@ namespace SpaceShooter3D
         public void setstateless()
         {
             if (machinestate > 0)
-                machinestate = 0;
+                machinestate = TheGamestate.Menu;
             trackcue.Pause();
             // A fresh cue is fetched so the next setstateplus can call Play. An XACT cue that has
             // already been played cannot be played again.

@@ -143,7 +143,7 @@ namespace SpaceShooter3D
         {
             // The whole menu update is skipped unless machinestate is 0, so no input is read
             // during play.
-            if (((Game1)this.Game).machinestate == 0)
+            if (((Game1)this.Game).machinestate == Game1.TheGamestate.Menu)
             {
                 if (this.state == 0) //iniziale
                 {
@@ -390,7 +390,7 @@ namespace SpaceShooter3D
         /// </summary>
         public bool modeset()
         {
-            if (((Game1)this.Game).machinestate == 0) //iniziale
+            if (((Game1)this.Game).machinestate == Game1.TheGamestate.Menu) //iniziale
             {
                 if (this.state == 0) //iniziale
                 {
@@ -487,7 +487,7 @@ namespace SpaceShooter3D
         }
         public override void Draw(GameTime gameTime)
         {
-            if (((Game1)this.Game).machinestate == 0) //iniziale
+            if (((Game1)this.Game).machinestate == Game1.TheGamestate.Menu) //iniziale
             {
                 if (this.state == 0)
                 {

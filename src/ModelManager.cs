@@ -149,7 +149,7 @@ namespace SpaceShooter3D
             if (GamePad.GetState(((Game1)game).controllingPlayer).Buttons.Start == ButtonState.Pressed)
             {
                 // Pausing is refused while machinestate is 0.
-                if ((pause == false)&&(pausereleased == true)&&(((Game1)base.Game).machinestate!=0))
+                if ((pause == false)&&(pausereleased == true)&&(((Game1)base.Game).machinestate != Game1.TheGamestate.Menu))
                 {
                     // Clearing pausereleased here also keeps the block below from unpausing in the
                     // same frame, so these two checks must stay in this order.
