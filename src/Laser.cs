@@ -32,7 +32,7 @@ namespace SpaceShooter3D
         /// For types 1 and 2, directionshot1 must be unit length, since Math.Acos returns NaN
         /// outside [-1, 1]. Any other type keeps the direction as given.
         /// </summary>
-        public Laser(Game game1, ModelManager modelmanager1,Model m, Vector3 directionshot1, Vector3 playerpos, int type1,SoundEffectInstance rat)
+        public Laser(Game game1, ModelManager modelmanager1,Model m, Vector3 directionshot1, Vector3 playerpos, int type1,SoundEffectInstance hatInstance)
         {
             game = game1;
             model = m;
@@ -46,7 +46,7 @@ namespace SpaceShooter3D
             this.shotpos = playerpos;
             timemachine = new TimeMachine(modelmanager, 2, this);
             type = type1;
-            instance = rat;
+            instance = hatInstance;
             // The sound plays only when no bomb is active and menu.musica[1] is set. The second if
             // is the body of the first.
             if (!modelmanager.bombactived)
@@ -139,14 +139,14 @@ namespace SpaceShooter3D
              
                 foreach (ModelMesh mesh in model.Meshes)
                 {
-                    foreach (ModelMesh ene in enemy[i].model.Meshes)
+                    foreach (ModelMesh mesh1 in enemy[i].model.Meshes)
                     {
-                        BoundingSphere springe1 = mesh.BoundingSphere;
+                        BoundingSphere boundingSphere = mesh.BoundingSphere;
                         
                   
 
-                        BoundingSphere springe6 = springe1.Transform(GetWorld());
-                        if (springe6.Intersects(ene.BoundingSphere.Transform(enemy[i].GetWorld())))
+                        BoundingSphere sphere = boundingSphere.Transform(GetWorld());
+                        if (sphere.Intersects(mesh1.BoundingSphere.Transform(enemy[i].GetWorld())))
                         {
 
 

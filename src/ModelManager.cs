@@ -68,7 +68,7 @@ namespace SpaceShooter3D
         private SoundEffectInstance soundInstance5;
         private SoundEffectInstance soundInstance6;
         private SoundEffect hat;
-        private SoundEffectInstance rat;
+        private SoundEffectInstance hatInstance;
         private List<SoundEffectInstance> sounds = new List<SoundEffectInstance>();
         private Model spider1;
         private Model lasermodel;
@@ -107,7 +107,7 @@ namespace SpaceShooter3D
             soundInstance4 = chitarra2.CreateInstance();
             soundInstance5 = sinth1.CreateInstance();
             soundInstance6 = sinth2.CreateInstance();
-            rat = hat.CreateInstance();
+            hatInstance = hat.CreateInstance();
             sounds.Add(soundInstance1);
             sounds.Add(soundInstance2);
             sounds.Add(soundInstance3);
@@ -609,8 +609,8 @@ namespace SpaceShooter3D
         {
 
 
-            // Every laser shares the single rat sound instance.
-            shots.Add(new Laser(game, this,lasermodel,shotdirection, position, type, rat));
+            // Every laser shares the single instance of the hat sound.
+            shots.Add(new Laser(game, this,lasermodel,shotdirection, position, type, hatInstance));
             // Every shot fired raises starshot. Nothing in this class clears it except Initialize.
             starshot = true;
         }

@@ -54,17 +54,17 @@ namespace SpaceShooter3D
             world *= Matrix.CreateTranslation(position);
         }
 
-        public bool Collisiondetection(Player enemy)
+        public bool Collisiondetection(Player player)
         {
             for (int i = 0; i < 1; i++)
             {
                 // Lethal radius is 2.1 in the XY plane; warp or an active bomb disables it, and in
                 // the menu it reports a hit without killing.
-                if (Math.Sqrt(Math.Pow(enemy.position.X - position.X,2) + Math.Pow(enemy.position.Y - position.Y,2)) < 2.1f && !modelmanager.timewarpactived && !modelmanager.bombactived)
+                if (Math.Sqrt(Math.Pow(player.position.X - position.X,2) + Math.Pow(player.position.Y - position.Y,2)) < 2.1f && !modelmanager.timewarpactived && !modelmanager.bombactived)
                 {
                     if (((Game1)game).machinestate != Game1.TheGamestate.Menu)
                     {
-                        enemy.death = true;
+                        player.death = true;
                     }
                     return true;
                 }
@@ -72,19 +72,19 @@ namespace SpaceShooter3D
             return false;
         }
 
-        public bool Collisiondetection2(Player enemy)
+        public bool Collisiondetection2(Player player)
         {
             
 
                 // Within 10 units the ship is pulled .15 per frame toward the star, so lingering
                 // leads into the lethal radius.
-                if (Math.Sqrt(Math.Pow(enemy.position.X - position.X, 2) + Math.Pow(enemy.position.Y - position.Y, 2)) < 10 && !modelmanager.timewarpactived && !modelmanager.bombactived)
+                if (Math.Sqrt(Math.Pow(player.position.X - position.X, 2) + Math.Pow(player.position.Y - position.Y, 2)) < 10 && !modelmanager.timewarpactived && !modelmanager.bombactived)
                 {
-                    Vector3 dirstar = position - enemy.position;
+                    Vector3 dirstar = position - player.position;
                     float speed = .15f;
                     dirstar.Normalize();
-                    enemy.world *= Matrix.CreateTranslation(dirstar * speed);
-                    enemy.position += dirstar * speed;
+                    player.world *= Matrix.CreateTranslation(dirstar * speed);
+                    player.position += dirstar * speed;
                     if (type == 0)
                     {
                         // Adds 50 seconds once per star, and not while dead.
@@ -97,8 +97,8 @@ namespace SpaceShooter3D
                     else
                     {
                         // Bombs refill by one per frame of contact, capped at 3.
-                        if (enemy.bombs < 3)
-                            enemy.bombs++;
+                        if (player.bombs < 3)
+                            player.bombs++;
                     }
 
                     return true;
@@ -107,17 +107,17 @@ namespace SpaceShooter3D
             return false;
         }
 
-        public void Collisiondetection3(List<Laser> enemy)
+        public void Collisiondetection3(List<Laser> shots)
         {
            
-                for (int i = 0; i < enemy.Count; i++)
+                for (int i = 0; i < shots.Count; i++)
                     if (type == 0)
                     {
-                        if (Math.Sqrt(Math.Pow(enemy[i].world.Translation.X - position.X, 2) + Math.Pow(enemy[i].world.Translation.Y - position.Y, 2)) < 2 && !modelmanager.timewarpactived && !modelmanager.bombactived)
+                        if (Math.Sqrt(Math.Pow(shots[i].world.Translation.X - position.X, 2) + Math.Pow(shots[i].world.Translation.Y - position.Y, 2)) < 2 && !modelmanager.timewarpactived && !modelmanager.bombactived)
                         {
                             // The first laser within 2 units of a type 0 star is removed, and a
                             // type 1 star replaces this one at its position.
-                            enemy.Remove(enemy[i]);
+                            shots.Remove(shots[i]);
                             modelmanager.stars.Add(new Star(game, modelmanager, 1, modelmanager.game.Content.Load<Model>("Models/star2"), this.position));
                             modelmanager.stars.Remove(this);
                             break;
