@@ -19,7 +19,7 @@ namespace SpaceShooter3D
     {
 
         public Model model { get; protected set; }
-        public Microsoft.Xna.Framework.Matrix world = Matrix.Identity;
+        public Matrix world = Matrix.Identity;
         private ModelManager modelmanager;
 
         public Vector3 position = new Vector3(0, 0, 0);
@@ -39,7 +39,7 @@ namespace SpaceShooter3D
         /// <summary>
         /// Holds at most four recent world matrices; the oldest is dropped before each add.
         /// </summary>
-        List<Matrix> alias = new List<Matrix>();
+        List<Matrix> trail = new List<Matrix>();
 
         private Vector2 pastforward;
 
@@ -227,9 +227,9 @@ namespace SpaceShooter3D
             // During warp the trail is frozen.
             if (!modelmanager.timewarpactived)
             {
-                if (alias.Count > 3)
-                    alias.Remove(alias[0]);
-                alias.Add(world);
+                if (trail.Count > 3)
+                    trail.Remove(trail[0]);
+                trail.Add(world);
             }
 
             direction = position;
@@ -307,16 +307,16 @@ namespace SpaceShooter3D
 
             // The trail is drawn after the ship and hidden during warp, matching when it is
             // recorded.
-            if (alias.Count != 0 && !modelmanager.timewarpactived)
-                draw2(cameras);
+            if (trail.Count != 0 && !modelmanager.timewarpactived)
+                DrawTrail(cameras);
         }
 
         /// <summary>
         /// Draws the ship once for each stored trail matrix.
         /// </summary>
-        public void draw2(camera cameras)
+        public void DrawTrail(camera cameras)
         {
-            foreach (Matrix wor in alias)
+            foreach (Matrix trailworld in trail)
             {
                 Matrix[] transforms = new Matrix[model.Bones.Count];
                 model.CopyAbsoluteBoneTransformsTo(transforms);
@@ -330,7 +330,7 @@ namespace SpaceShooter3D
                         effect.EnableDefaultLighting();
                         effect.Projection = cameras.projection;
                         effect.View = cameras.view;
-                        effect.World = transforms[mesh.ParentBone.Index] * wor;
+                        effect.World = transforms[mesh.ParentBone.Index] * trailworld;
 
                     }
                     mesh.Draw();
