@@ -100,7 +100,7 @@ namespace SpaceShooter3D
             }
             if (mode == 4)
             {
-                model = modelmanager.spere;
+                model = modelmanager.sphere;
 
                 locsp = locspawn;
                 this.type = mode;

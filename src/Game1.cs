@@ -476,10 +476,10 @@ namespace SpaceShooter3D
             }
 
             //Draws the bounding boxes
-            modelmanager.a.DrawLine(camera1);
-            modelmanager.b.DrawLine(camera1);
-            modelmanager.c.DrawLine(camera1);
-            modelmanager.d.DrawLine(camera1);
+            modelmanager.topline.DrawLine(camera1);
+            modelmanager.bottomline.DrawLine(camera1);
+            modelmanager.rightline.DrawLine(camera1);
+            modelmanager.leftline.DrawLine(camera1);
 
             spriteBatch.Begin();
 

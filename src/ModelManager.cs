@@ -38,10 +38,10 @@ namespace SpaceShooter3D
         public Texture2D explosionTexture;
         public ParticleExplosionSettings particleExplosionSettings = new ParticleExplosionSettings();
         public ParticleSettings particleSettings = new ParticleSettings();
-        public LineBatch a;
-        public LineBatch b;
-        public LineBatch c;
-        public LineBatch d;
+        public LineBatch topline;
+        public LineBatch bottomline;
+        public LineBatch rightline;
+        public LineBatch leftline;
         public int numenem4 = 0;
         public bool pause;
         private int elapsedpausetime;
@@ -74,7 +74,7 @@ namespace SpaceShooter3D
         private Model lasermodel;
         public Model ufotex;
         public Model cubenemy;
-        public Model spere;
+        public Model sphere;
         public Model spider2;
 
         public ModelManager(Game game1,BloomComponent bloomcomponent1)
@@ -87,10 +87,10 @@ namespace SpaceShooter3D
         {
             level1 = new LevelInfo(game);
             starshot = false;
-            a = new LineBatch(game.GraphicsDevice, new Vector3(31f, 19f, 1f), new Vector3(-31f, 19f, 1f), Color.White);
-            b = new LineBatch(game.GraphicsDevice, new Vector3(31f, -19f, 1f), new Vector3(-31f, -19f, 1f), Color.White);
-            c = new LineBatch(game.GraphicsDevice, new Vector3(31f, 19f, 1f), new Vector3(31f, -19f, 1f), Color.White);
-            d = new LineBatch(game.GraphicsDevice, new Vector3(-31f, -19f, 1f), new Vector3(-31f, 19f, 1f), Color.White);
+            topline = new LineBatch(game.GraphicsDevice, new Vector3(31f, 19f, 1f), new Vector3(-31f, 19f, 1f), Color.White);
+            bottomline = new LineBatch(game.GraphicsDevice, new Vector3(31f, -19f, 1f), new Vector3(-31f, -19f, 1f), Color.White);
+            rightline = new LineBatch(game.GraphicsDevice, new Vector3(31f, 19f, 1f), new Vector3(31f, -19f, 1f), Color.White);
+            leftline = new LineBatch(game.GraphicsDevice, new Vector3(-31f, -19f, 1f), new Vector3(-31f, 19f, 1f), Color.White);
 
             bloomcomponent = new BloomComponent(game);
 
@@ -136,7 +136,7 @@ namespace SpaceShooter3D
             lasermodel = Game.Content.Load<Model>("Models/laser");
             ufotex = game.Content.Load<Model>("Models\\ufotex");
             cubenemy = game.Content.Load<Model>("Models\\cubenemy");
-            spere = game.Content.Load<Model>("Models\\round");
+            sphere = game.Content.Load<Model>("Models\\round");
             spider2 = game.Content.Load<Model>("Models\\spider2");
 
             base.LoadContent();
