@@ -76,7 +76,7 @@ namespace SpaceShooter3D
         /// <summary>
         /// The textures of the game
         /// </summary>
-        Texture2D spaceback, barstart, bar, barend, bombback, bomb, exit, deadnsg, endimage, exitmex, gradient, purchase;
+        Texture2D spaceback, barstart, bar, barend, bombback, bomb, exit, deadmsg, endimage, exitmex, gradient, purchase;
         
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace SpaceShooter3D
             bomb = Content.Load<Texture2D>("Models/bomb");
             effect1 = Content.Load<Effect>("Effects/Red");
             exit = Content.Load<Texture2D>("Models\\exit");
-            deadnsg = Content.Load<Texture2D>("Models\\death");
+            deadmsg = Content.Load<Texture2D>("Models\\death");
             endimage = Content.Load<Texture2D>("Models\\ending");
             exitmex = Content.Load<Texture2D>("Models\\uscita");
             gradient = Content.Load<Texture2D>("Models\\gradient");
@@ -287,7 +287,7 @@ namespace SpaceShooter3D
             }
 
             //Controls the Guide in the XBOX360
-            if (Microsoft.Xna.Framework.GamerServices.Guide.IsVisible)
+            if (Guide.IsVisible)
             {
                 // This only sets pause. While in the menu, Draw clears it again every frame.
                 modelmanager.pause = true;
@@ -338,7 +338,7 @@ namespace SpaceShooter3D
                 // when X is up. firstrun being false means a controlling pad has been chosen.
                 if (okbutton.X == ButtonState.Pressed && xreleased && firstrun == false)
                 {
-                    if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[controllingPlayer] == null ||
+                    if (Gamer.SignedInGamers[controllingPlayer] == null ||
                         Gamer.SignedInGamers[controllingPlayer].IsSignedInToLive == false)
                     {
                         // This asks for one sign-in pane with online profiles only. Sign-in
@@ -447,24 +447,24 @@ namespace SpaceShooter3D
             {
                 // Players are drawn only during a game. Enemies, shots, spiders, stars and
                 // explosions are drawn in the menu as well.
-                foreach (Player b in modelmanager.models)
+                foreach (Player player in modelmanager.models)
                 {
-                    b.Draw(camera1);
+                    player.Draw(camera1);
                 }
 
             }
-            foreach (Enemy d in modelmanager.enemies)
+            foreach (Enemy enemy in modelmanager.enemies)
             {
 
-                d.Draw(camera1);
+                enemy.Draw(camera1);
             }
-            foreach (Laser c in modelmanager.shots)
+            foreach (Laser shot in modelmanager.shots)
             {
-                c.Draw(camera1);
+                shot.Draw(camera1);
             }
-            foreach (Spidernormal d in modelmanager.spiders)
+            foreach (Spidernormal spider in modelmanager.spiders)
             {
-                d.Draw(camera1);
+                spider.Draw(camera1);
             }
             foreach (Star star in modelmanager.stars)
             {
@@ -546,7 +546,7 @@ namespace SpaceShooter3D
                 }
                 if (modelmanager.models[0].death && modelmanager.deathtime > 1500 && ending == false)
                 {
-                    spriteBatch.Draw(deadnsg, new Vector2(640 - deadnsg.Width / 2 + 15, 360 - deadnsg.Height / 2 - 100), Color.White);
+                    spriteBatch.Draw(deadmsg, new Vector2(640 - deadmsg.Width / 2 + 15, 360 - deadmsg.Height / 2 - 100), Color.White);
                 }
                 if (ending == true)
                 {
