@@ -56,10 +56,10 @@ namespace SpaceShooter3D
         /// 0.5. This keeps a held stick from scrolling every frame.
         /// </summary>
         private bool bottonereleades = true;
-        private Color b = Color.White;
-        private Color a = Color.BlueViolet;
-        private Color c = Color.White;
-        private Color d = Color.White;
+        private Color soundscolor = Color.White;
+        private Color musiccolor = Color.BlueViolet;
+        private Color musicvolumecolor = Color.White;
+        private Color soundsvolumecolor = Color.White;
         private bool upreleased = true;
         private bool downreleased = true;
         /// <summary>
@@ -326,35 +326,35 @@ namespace SpaceShooter3D
 
                
                
-                // Exactly one of a to d is BlueViolet, marking the selected row. The other rows
-                // stay white.
+                // Exactly one of the four row colours is BlueViolet, marking the selected row.
+                // The other rows stay white.
                 if (chose == qualemusica.mus)
                 {
-                    this.a = Color.BlueViolet;
-                    this.b = Color.White;
-                    this.c = Color.White;
-                    this.d = Color.White;
+                    this.musiccolor = Color.BlueViolet;
+                    this.soundscolor = Color.White;
+                    this.musicvolumecolor = Color.White;
+                    this.soundsvolumecolor = Color.White;
                 }
                 if (chose == qualemusica.eff)
                 {
-                    this.a = Color.White;
-                    this.b = Color.BlueViolet;
-                    this.c = Color.White;
-                    this.d = Color.White;
+                    this.musiccolor = Color.White;
+                    this.soundscolor = Color.BlueViolet;
+                    this.musicvolumecolor = Color.White;
+                    this.soundsvolumecolor = Color.White;
                 }
                 if (chose == qualemusica.vol)
                 {
-                    this.a = Color.White;
-                    this.b = Color.White;
-                    this.c = Color.BlueViolet;
-                    this.d = Color.White;
+                    this.musiccolor = Color.White;
+                    this.soundscolor = Color.White;
+                    this.musicvolumecolor = Color.BlueViolet;
+                    this.soundsvolumecolor = Color.White;
                 }
                 if (chose == qualemusica.vol2)
                 {
-                    this.a = Color.White;
-                    this.b = Color.White;
-                    this.c = Color.White;
-                    this.d = Color.BlueViolet;
+                    this.musiccolor = Color.White;
+                    this.soundscolor = Color.White;
+                    this.musicvolumecolor = Color.White;
+                    this.soundsvolumecolor = Color.BlueViolet;
                 }
 
 
@@ -494,23 +494,23 @@ namespace SpaceShooter3D
                     this.spriteBatch.Begin();
                     // The logo is centred on a 1280x720 layout, then shifted left by 35 and up by
                     // 153 pixels.
-                    this.spriteBatch.Draw(logo, new Vector2((float)(1280 / 2 - this.logo.Width / 2 - 35), (float)(720 / 2 - this.logo.Height / 2 - 100 - 53)), Color.White);
+                    this.spriteBatch.Draw(logo, new Vector2(1280 / 2 - this.logo.Width / 2 - 35, 720 / 2 - this.logo.Height / 2 - 100 - 53), Color.White);
                    
                     if (((Game1)this.Game).firstrun == true)
                     {
-                        this.spriteBatch.DrawString(this.multfont, "Press Start to Play", new Vector2(500f, 400f), Color.White, 0f, Vector2.Zero, 1.5f, 0, 1f);
+                        this.spriteBatch.DrawString(this.multfont, "Press Start to Play", new Vector2(500f, 400f), Color.White, 0f, Vector2.Zero, 1.5f, SpriteEffects.None, 1f);
                     }
                     this.spriteBatch.DrawString(this.multfont, "Rush Mode", new Vector2(332f, 540f), Color.White);
                     this.spriteBatch.DrawString(this.multfont, "Endless Mode", new Vector2(575f, 540f), Color.White);
                     this.spriteBatch.DrawString(this.multfont, "Info & Options", new Vector2(845f, 540f), Color.White);
                     if (trialproved && !((Game1)Game).uscita)
                     {
-                        this.spriteBatch.DrawString(this.multfont, "Not available in Trial Mode", new Vector2(505,380f), Color.White, 0f, Vector2.Zero, 1f, 0, 1f);
+                        this.spriteBatch.DrawString(this.multfont, "Not available in Trial Mode", new Vector2(505,380f), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
                     }
                     if (!((Game1)Game).uscita)
                     {
                         // The source rectangle uses the size of pagecontrols, not of exit.
-                        this.spriteBatch.Draw(this.exit, new Vector2(525f, 640f), new Rectangle?(new Rectangle(0, 0, this.pagecontrols.Width, this.pagecontrols.Height)), Color.White, 0f, Vector2.Zero, 0.6f, 0, 1f);
+                        this.spriteBatch.Draw(this.exit, new Vector2(525f, 640f), new Rectangle(0, 0, this.pagecontrols.Width, this.pagecontrols.Height), Color.White, 0f, Vector2.Zero, 0.6f, SpriteEffects.None, 1f);
                     }
                     this.spriteBatch.End();
                     // Explosions and 3D models are drawn after SpriteBatch.End, so the sprites do
@@ -528,37 +528,37 @@ namespace SpaceShooter3D
                     this.spriteBatch.Begin();
                     // Centred using the size of pagecontrols even though pagoptions is drawn. The
                     // pages are placed as if they share that size.
-                    this.spriteBatch.Draw(this.pagoptions, new Vector2((float)(1280 / 2 - this.pagecontrols.Width / 2), (float)(720 / 2 - this.pagecontrols.Height / 2)), Color.White);
+                    this.spriteBatch.Draw(this.pagoptions, new Vector2(1280 / 2 - this.pagecontrols.Width / 2, 720 / 2 - this.pagecontrols.Height / 2), Color.White);
                     if (chose == qualemusica.mus)
                     {
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.a);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1], new Vector2(510f, 350f), this.b);
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume,new Vector2(510f, 400f), this.c);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.d); //GESTITE LE VARIE OPZIONI
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.musiccolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1], new Vector2(510f, 350f), this.soundscolor);
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume,new Vector2(510f, 400f), this.musicvolumecolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.soundsvolumecolor); //GESTITE LE VARIE OPZIONI
 
 
                     }
                     if (chose == qualemusica.eff)
                     {
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.a);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1] , new Vector2(510f, 350f), this.b);
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume, new Vector2(510f, 400f), this.c);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.d); //GESTITE LE VARIE OPZIONI
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.musiccolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1] , new Vector2(510f, 350f), this.soundscolor);
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume, new Vector2(510f, 400f), this.musicvolumecolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.soundsvolumecolor); //GESTITE LE VARIE OPZIONI
                     }
 
                     if (chose == qualemusica.vol)
                     {
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.a);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1], new Vector2(510f, 350f), this.b);
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume, new Vector2(510f, 400f), this.c);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.d); //GESTITE LE VARIE OPZIONI
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.musiccolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1], new Vector2(510f, 350f), this.soundscolor);
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume, new Vector2(510f, 400f), this.musicvolumecolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.soundsvolumecolor); //GESTITE LE VARIE OPZIONI
                     }
                     if (chose == qualemusica.vol2)
                     {
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.a);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1], new Vector2(510f, 350f), this.b);
-                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume, new Vector2(510f, 400f), this.c);
-                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.d); //GESTITE LE VARIE OPZIONI
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC: " + this.musica[0], new Vector2(510f, 300f), this.musiccolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS: " + this.musica[1], new Vector2(510f, 350f), this.soundscolor);
+                        this.spriteBatch.DrawString(this.multfont, "MUSIC VOLUME: " + this.volume, new Vector2(510f, 400f), this.musicvolumecolor);
+                        this.spriteBatch.DrawString(this.multfont, "SOUNDS VOLUME: " + (int)((volume2 + 0.1f) * 100), new Vector2(510f, 450f), this.soundsvolumecolor); //GESTITE LE VARIE OPZIONI
                     }
 
                    
@@ -570,19 +570,19 @@ namespace SpaceShooter3D
                 if (this.state == 2)
                 {
                     this.spriteBatch.Begin();
-                    this.spriteBatch.Draw(this.pagecontrols, new Vector2((float)(1280 / 2 - this.pagecontrols.Width / 2), (float)(720 / 2 - this.pagecontrols.Height / 2)), Color.White);
+                    this.spriteBatch.Draw(this.pagecontrols, new Vector2(1280 / 2 - this.pagecontrols.Width / 2, 720 / 2 - this.pagecontrols.Height / 2), Color.White);
                     this.spriteBatch.End();
                 }
                 if (this.state == 3)
                 {
                     this.spriteBatch.Begin();
-                    this.spriteBatch.Draw(this.pag2, new Vector2((float)(1280 / 2 - this.pagecontrols.Width / 2), (float)(720 / 2 - this.pagecontrols.Height / 2)), Color.White);
+                    this.spriteBatch.Draw(this.pag2, new Vector2(1280 / 2 - this.pagecontrols.Width / 2, 720 / 2 - this.pagecontrols.Height / 2), Color.White);
                     this.spriteBatch.End();
                 }
                 if (this.state == 4)
                 {
                     this.spriteBatch.Begin();
-                    this.spriteBatch.Draw(this.pag3, new Vector2((float)(1280 / 2 - this.pagecontrols.Width / 2), (float)(720 / 2 - this.pagecontrols.Height / 2)), Color.White);
+                    this.spriteBatch.Draw(this.pag3, new Vector2(1280 / 2 - this.pagecontrols.Width / 2, 720 / 2 - this.pagecontrols.Height / 2), Color.White);
                     this.spriteBatch.End();
                 }
             }
