@@ -28,20 +28,20 @@ namespace SpaceShooter3D
             modelmanager = modelmanager1;
             typeobj = type;
             // Capacity only preallocates; the list keeps growing past 300.
-            timestate.Capacity = 300;
+            timestate.Capacity = listfull;
         }
         public TimeMachine(ModelManager modelmanager1, int type, Enemy enemy1)
         {
             modelmanager = modelmanager1;
             typeobj = type;
-            timestate.Capacity = 300;
+            timestate.Capacity = listfull;
             enemy = enemy1;
         }
         public TimeMachine(ModelManager modelmanager1, int type, Laser shot1)
         {
             modelmanager = modelmanager1;
             typeobj = type;
-            timestate.Capacity = 300;
+            timestate.Capacity = listfull;
             shot = shot1;
         }
         /// <summary>
